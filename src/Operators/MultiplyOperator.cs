@@ -1,0 +1,34 @@
+/*
+ * Implements multiplication of two numeric operands, with the validation and result type of
+ * PlusOperator: decimal when either operand is decimal, double otherwise.
+ */
+namespace WELLATRO.Express.Pro.Operators {
+
+	public class MultiplyOperator : PlusOperator {
+
+		//constructor
+		public MultiplyOperator () {
+
+		}
+
+		//overrides
+		internal override OperatorType GetOperatorType () {
+
+			return OperatorType.multiplyOperator;
+
+		}
+
+		public override string Name {
+			get { return "*"; }
+		}
+
+		internal override object Evaluate (object[] Values) {
+
+			if (IsDecimal (Values))
+				return System.Convert.ToDecimal (Values[0]) * System.Convert.ToDecimal (Values[1]);
+			return System.Convert.ToDouble (Values[0]) * System.Convert.ToDouble (Values[1]);
+
+		}
+
+	}
+}
