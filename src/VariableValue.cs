@@ -52,10 +52,10 @@ namespace WELLATRO.Express.Pro
     /// </summary>
     public IDictionary<int, object> Values
     {
-      // Reading Values casts the stored object to Dictionary<int, object>, so it throws
-      // InvalidCastException when a plain value or another IDictionary type is stored; a null
-      // value reads as null.
-      get { return (Dictionary<int, object>)_value; }
+      // Reading Values casts the stored object to IDictionary<int, object>, so any dictionary
+      // type set here reads back; it throws InvalidCastException when a plain value is stored,
+      // and a null value reads as null.
+      get { return (IDictionary<int, object>)_value; }
       set { _value = value; }
     }
 
