@@ -63,7 +63,7 @@ namespace WELLATRO.Express.Pro.Functions
             int ii;
 
             // use our Or operator to carry out the actual comparisons
-            object oValue = Values[0];
+            object oValue = ExpressionEvaluateCommand.ExecuteIfNeeeded(Values[0]);
             for (ii = 1; ii <= Values.GetUpperBound(0); ii++)
             {
                 object[] oValueHolder = new object[2];
