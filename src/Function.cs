@@ -1,8 +1,8 @@
 /*
  * Base for the functions an expression may call. Subclasses supply Name and Evaluate and override
  * what differs from the defaults here: one numeric argument, a double result, DBNull in gives
- * DBNull out, no short-circuit and no array unfolding. Syntax, Description and Group default as
- * Constant's do.
+ * DBNull out, no short-circuit, no array unfolding, and a linear form only when every argument is
+ * constant. Syntax, Description and Group default as Constant's do.
  */
 using System;
 using System.Collections.Generic;
@@ -105,10 +105,18 @@ namespace WELLATRO.Express.Pro {
 		}
 
 		/// <summary>
-		/// The linear form of the function applied to its arguments' linear forms, or null.
+		/// Folds constant arguments into the constant result; any variable part gives null.
 		/// </summary>
 		public virtual PolynomLinear Linearize (List<PolynomLinear> aParams) {
-			return null;
+
+			object[] aConstants = new object[aParams.Count];
+			for (int i = 0; i < aParams.Count; i++) {
+				if (!aParams[i].IsConstant ())
+					return null;
+				aConstants[i] = aParams[i].Constant;
+			}
+			return new PolynomLinear (Evaluate (aConstants));
+
 		}
 	}
 }
