@@ -107,7 +107,7 @@ namespace WELLATRO.Express.Pro
 
         #endregion
 
-        #region Parse and Evaluate
+        #region Parse, Evaluate and Linearize
 
         /// <summary>
         /// Parses and checks an expression, and keeps it for Evaluate.
@@ -153,6 +153,14 @@ namespace WELLATRO.Express.Pro
                     aValues[oValue.Index] = oValue.Value;
             }
             return m_oTree.Evaluate(aValues, m_bIsCaseSensitive);
+        }
+
+        /// <summary>
+        /// The linear form of the last parsed expression, or null when it is not linear.
+        /// </summary>
+        public PolynomLinear Linearize()
+        {
+            return m_oTree.Linearize();
         }
 
         #endregion

@@ -1,7 +1,8 @@
 /*
  * A checked expression as a tree: each node holds one item, the trees of its operands or
  * arguments, and the type the node returns. Evaluate walks it with the variables' values laid out
- * by VariableValue.Index; an indexed variable's single child is its index.
+ * by VariableValue.Index; an indexed variable's single child is its index. Linearize gives the
+ * node's linear form from its children's.
  */
 using System;
 using System.Collections;
@@ -107,6 +108,57 @@ namespace WELLATRO.Express.Pro
             if (oOperator.IsNullable(aValues))
                 return DBNull.Value;
             return oOperator.Evaluate(aValues);
+        }
+
+        /// <summary>
+        /// Gives the node's linear form, or null when it has none: under an indexed variable, a
+        /// non-linear operand, or an operator other than + - * / ^ and the unary minus.
+        /// </summary>
+        internal PolynomLinear Linearize()
+        {
+            switch (m_oItem.type)
+            {
+                case ItemType.Literal:
+                case ItemType.Constant:
+                    return new PolynomLinear(m_oItem, null);
+
+                case ItemType.Variable:
+                    VariableValue oVariable = (VariableValue)m_oItem.itemValue;
+                    if (oVariable.Indexing == VariableIndexing.Indexed)
+                        return null;
+                    return new PolynomLinear(m_oItem, oVariable.Name);
+            }
+
+            List<PolynomLinear> aParams = new List<PolynomLinear>();
+            foreach (ExpressionTree oChild in m_aChildren)
+            {
+                PolynomLinear oParam = oChild.Linearize();
+                if (oParam == null)
+                    return null;
+                aParams.Add(oParam);
+            }
+
+            if (m_oItem.type == ItemType.Function)
+                return ((Function)m_oItem.itemValue).Linearize(aParams);
+
+            switch (((Operator)m_oItem.itemValue).GetOperatorType())
+            {
+                case OperatorType.plusOperator:
+                    return PolynomLinear.Sum(aParams[0], aParams[1]);
+                case OperatorType.minusOperator:
+                    return PolynomLinear.Minus(aParams[0], aParams[1]);
+                case OperatorType.multiplyOperator:
+                    return PolynomLinear.Multiply(aParams[0], aParams[1]);
+                case OperatorType.divideOperator:
+                    return PolynomLinear.Divide(aParams[0], aParams[1]);
+                case OperatorType.powerOperator:
+                    return PolynomLinear.Power(aParams[0], aParams[1]);
+                case OperatorType.minusModifier:
+                    aParams[0].MinusModifierPolynom();
+                    return aParams[0];
+                default:
+                    return null;
+            }
         }
     }
 }
