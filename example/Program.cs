@@ -1,7 +1,7 @@
 /*
  * Example: dotnet run --project example -- "<expression>" name=number ...
  * Declares each name as a double variable, parses the expression, evaluates it and prints the
- * result, or prints the error message and exits 1.
+ * result and, when there is one, its linear form; or prints the error message and exits 1.
  */
 using System;
 using System.Globalization;
@@ -31,6 +31,9 @@ namespace WELLATRO.Express.Pro.Example
                     aValues[i - 1].Value = double.Parse(args[i].Split('=')[1], CultureInfo.InvariantCulture);
 
                 Console.WriteLine(Convert.ToString(oParser.Evaluate(aValues), CultureInfo.InvariantCulture));
+                PolynomLinear oLinear = oParser.Linearize();
+                if (oLinear != null)
+                    Console.WriteLine("linear form: " + oLinear);
                 return 0;
             }
             catch (Exception e)
