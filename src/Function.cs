@@ -80,13 +80,7 @@ namespace WELLATRO.Express.Pro {
 		/// True when any argument is DBNull; the function is then not evaluated and gives DBNull.
 		/// </summary>
 		public virtual bool IsNullable (object[] Values) {
-
-			foreach (object oValue in Values) {
-				if (Convert.IsDBNull (oValue))
-					return true;
-			}
-			return false;
-
+			return Array.Exists (Values, Convert.IsDBNull);
 		}
 
 		/// <summary>

@@ -37,13 +37,7 @@ namespace WELLATRO.Express.Pro {
 		/// True when any operand is DBNull; the operator is then not evaluated and gives DBNull.
 		/// </summary>
 		public virtual bool IsNullable (object[] Values) {
-
-			foreach (object oValue in Values) {
-				if (Convert.IsDBNull (oValue))
-					return true;
-			}
-			return false;
-
+			return Array.Exists (Values, Convert.IsDBNull);
 		}
 
 		public virtual bool IsShortCircuitSupported {
