@@ -143,7 +143,7 @@ namespace WELLATRO.Express.Pro.Tests
             Assert.Equal(2.0, Eval("AVERAGE(1, 2, 3)"));
             Assert.Equal(1.0, Eval("MIN(3, 1, 2)"));
             Assert.Equal(3.0, Eval("MAX(3, 1, 2)"));
-            Assert.Equal(3, Eval("COUNT(1, 2, 3)"));
+            Assert.Equal(3.0, Eval("COUNT(1, 2, 3)"));
 
             Variable a = new Variable("a", typeof(double[]));
             double[] aData = { 4.0, 1.0, 7.0 };
@@ -151,7 +151,12 @@ namespace WELLATRO.Express.Pro.Tests
             Assert.Equal(4.0, Eval("AVERAGE(a)", a, aData));
             Assert.Equal(1.0, Eval("MIN(a)", a, aData));
             Assert.Equal(7.0, Eval("MAX(a)", a, aData));
-            Assert.Equal(3, Eval("COUNT(a)", a, aData));
+            Assert.Equal(3.0, Eval("COUNT(a)", a, aData));
+
+            // COUNT gives its count in the type it declares.
+            Variable m = new Variable("m", typeof(decimal[]));
+            Assert.Equal(2m, Eval("COUNT(m)", m, new[] { 4m, 1m }));
+            Assert.Equal(typeof(decimal), new Functions.CountFunction().GetReturnType(new[] { typeof(decimal[]) }));
         }
 
         [Fact]
@@ -162,7 +167,7 @@ namespace WELLATRO.Express.Pro.Tests
             Assert.Equal(oNull, Eval("SUM(x, x)", D("x"), oNull));
             Assert.Equal(2.0, Eval("MAX(x, 2)", D("x"), oNull));
             Assert.Equal(2.0, Eval("MIN(x, 2)", D("x"), oNull));
-            Assert.Equal(2, Eval("COUNT(1, x)", D("x"), oNull));
+            Assert.Equal(2.0, Eval("COUNT(1, x)", D("x"), oNull));
             Assert.Equal(oNull, Eval("AVERAGE(1, x)", D("x"), oNull));
             Assert.Equal(oNull, Eval("x + 1", D("x"), oNull));
             Assert.True(double.IsNaN((double)Eval("MAX(1, NaN)")));

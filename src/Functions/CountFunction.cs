@@ -59,7 +59,7 @@ namespace WELLATRO.Express.Pro.Functions
         /// <returns></returns>
         public override System.Type GetReturnType(Type[] Types)
         {
-            if (Types[0].Equals(typeof(decimal)) == true)
+            if (Types[0].Equals(typeof(decimal)) || Types[0].Equals(typeof(decimal[])))
                 return typeof(decimal);
             else
                 return typeof(double);
@@ -140,7 +140,10 @@ namespace WELLATRO.Express.Pro.Functions
         // Overridden
         public override object Evaluate(object[] Values)
         {
-            return Values.Length;
+            // The count comes in the declared type: decimal when the first value is decimal.
+            if (Values.Length > 0 && Values[0].GetType().Equals(typeof(decimal)))
+                return (decimal)Values.Length;
+            return (double)Values.Length;
         }
 
         // Overridden
