@@ -111,6 +111,9 @@ namespace WELLATRO.Express.Pro.Tests
             Assert.Equal(4.0, Eval("SQRT(16)"));
             Assert.Equal(3.0, (double)Eval("LOG(8, 2)"), 10);
             Assert.Equal(2.0, Eval("ABS(-2)"));
+            Assert.Equal(1200.0, Eval("ROUND(1234.5, -2)"));
+            Assert.Equal(1200m, Eval("ROUND(x, -2)", new Variable("x", typeof(decimal)), 1234.5m));
+            Assert.Equal(1.5, Eval("ROUND(1.5, 16)"));
             Assert.Equal(1.0, (double)Eval("SIN(x) ^ 2 + COS(x) ^ 2", D("x"), 0.7), 10);
             Assert.Throws<LnZeroException>(() => Eval("LN(0)"));
             Assert.Throws<LogBaseEq1Exception>(() => Eval("LOG(8, 1)"));

@@ -121,10 +121,17 @@ namespace WELLATRO.Express.Pro.Functions
 
             if (Values.Length > 1)
             {
+                // As in SQL, negative decimals round to tens, hundreds, ...; more decimals than
+                // Math.Round takes (28 for decimal, 15 for double) leave the value as it is.
+                int nDecimals = Convert.ToInt32(Values[1]);
+                double dScale = Math.Pow(10, Math.Max(-nDecimals, 0));
+
                 if (Values.GetValue(0).GetType().Equals(typeof(decimal)))
-                    oRtn = Math.Round(Convert.ToDecimal(Values[0]), Convert.ToInt32(Values[1]));
+                    oRtn = Math.Round(Convert.ToDecimal(Values[0]) / (decimal)dScale, Math.Min(Math.Max(nDecimals, 0), 28)) * (decimal)dScale;
+                else if (nDecimals > 15)
+                    oRtn = Convert.ToDouble(Values[0]);
                 else
-                    oRtn = Math.Round(Convert.ToDouble(Values[0]), Convert.ToInt32(Values[1]));
+                    oRtn = Math.Round(Convert.ToDouble(Values[0]) / dScale, Math.Max(nDecimals, 0)) * dScale;
             }
             else
             {
