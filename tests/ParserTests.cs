@@ -131,6 +131,7 @@ namespace WELLATRO.Express.Pro.Tests
             {
                 Assert.Equal(-2.0, (double)Eval("POWER(-8, 1 / 3)"), 10);
                 Assert.Equal(-2.0, (double)Eval("(-8) ^ (1 / 3)"), 10);
+                Assert.Equal(-8.0, Eval("(-2) ^ 3"));
                 Assert.Throws<SqrtNegNumberException>(() => Eval("(-8) ^ 0.5"));
             }
             finally

@@ -622,7 +622,8 @@ namespace WELLATRO.Express.Pro.Functions
 			if (base_.Equals(0) && (power < 0))
 				throw new WELLATRO.Express.Pro.Exceptions.DivisionByZeroException();
 
-			if (ExpressionTree.NegativeOddRoot && base_ < 0)
+			// An integer power of a negative base is an ordinary power, not a root.
+			if (ExpressionTree.NegativeOddRoot && base_ < 0 && power != Math.Floor(power))
 			{
 				Int32 n = Convert.ToInt32(1.0 / power);
 
