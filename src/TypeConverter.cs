@@ -64,8 +64,8 @@ namespace WELLATRO.Express.Pro {
 					|| DestinationType.Equals (typeof (decimal)));
 
 			if (SourceType.Equals (typeof (UInt32)))
-				return (DestinationType.Equals (typeof (Int64)) || DestinationType.Equals (typeof (double))
-					|| DestinationType.Equals (typeof (decimal)));
+				return (DestinationType.Equals (typeof (UInt64)) || DestinationType.Equals (typeof (Int64))
+					|| DestinationType.Equals (typeof (double)) || DestinationType.Equals (typeof (decimal)));
 
 			// The 64-bit integers widen only to decimal, so they fail the double test in the
 			// bitwise Validate methods but pass the decimal one.
