@@ -815,7 +815,7 @@ namespace WELLATRO.Express.Pro.Functions
 			InvalidArgument = -1;
 			Boolean ret = true;
 
-			if (Types.Length > 1)
+			if (Types.Length > 0)
 			{
 				if (TypeConverter.CanConvert(Types[0], typeof(Decimal)))
 				{
@@ -831,7 +831,7 @@ namespace WELLATRO.Express.Pro.Functions
 				}
 				else
 				{
-					for (Int32 i = 1; i <= Types.GetUpperBound(0); i++)
+					for (Int32 i = 0; i <= Types.GetUpperBound(0); i++)
 					{
 						if (!TypeConverter.CanConvert(Types[i], typeof(Double)))
 						{
