@@ -65,9 +65,9 @@ namespace WELLATRO.Express.Pro
             if (Coeffs != null)
             {
                 string Res = ResString;
-                foreach (DictionaryEntry katal in Coeffs)
+                foreach (DictionaryEntry entry in Coeffs)
                 {
-                    Res += katal.Value + "*" + katal.Key + " + ";
+                    Res += entry.Value + "*" + entry.Key + " + ";
                 }
                 ResString = Res;
             }
@@ -217,9 +217,9 @@ namespace WELLATRO.Express.Pro
 
             // Every coefficient must compare equal to 0.0, so x - x, stored as {x: 0}, counts as
             // constant.
-            foreach (DictionaryEntry katal in Coeffs)
+            foreach (DictionaryEntry entry in Coeffs)
             {
-                if (!EqualConstant(new object[2] { katal.Value, 0.0 }))
+                if (!EqualConstant(new object[2] { entry.Value, 0.0 }))
                     return false;
             }
             return true;
@@ -229,12 +229,12 @@ namespace WELLATRO.Express.Pro
         // internal methods //////////
         internal void AddPolinom(PolynomLinear oPL)
         {
-            foreach (DictionaryEntry katal in oPL.Coeffs)
+            foreach (DictionaryEntry entry in oPL.Coeffs)
             {
-                if (Coeffs.ContainsKey(katal.Key))
-                    Coeffs[katal.Key] = operatorPlus.Evaluate(new object[2] { Coeffs[katal.Key], katal.Value });
+                if (Coeffs.ContainsKey(entry.Key))
+                    Coeffs[entry.Key] = operatorPlus.Evaluate(new object[2] { Coeffs[entry.Key], entry.Value });
                 else
-                    Coeffs.Add(katal.Key, katal.Value);
+                    Coeffs.Add(entry.Key, entry.Value);
             }
 
             AddConstant(oPL.Constant);
