@@ -64,12 +64,10 @@ namespace WELLATRO.Express.Pro
 
             if (Coeffs != null)
             {
-                string Res = ResString;
                 foreach (DictionaryEntry entry in Coeffs)
                 {
-                    Res += entry.Value + "*" + entry.Key + " + ";
+                    ResString += entry.Value + "*" + entry.Key + " + ";
                 }
-                ResString = Res;
             }
 
             ResString += Constant.ToString();
