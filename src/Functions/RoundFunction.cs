@@ -115,8 +115,6 @@ namespace WELLATRO.Express.Pro.Functions
         // Overridden
         public override object Evaluate(object[] Values)
         {
-            Values.GetValue(0).GetType();
-
             object oRtn;
 
             if (Values.Length > 1)
