@@ -201,18 +201,18 @@ namespace WELLATRO.Express.Pro.Functions
 			DateTime dt1 = System.Convert.ToDateTime (Values[1]);
 			DateTime dt2 = System.Convert.ToDateTime (Values[2]);
 
-			long l;
+			long lDiff;
 			try
 			{
 				if(bIsText == false)
 				{
 					// Both week settings are always passed, whatever the interval is.
-					l = Microsoft.VisualBasic.DateAndTime.DateDiff((Microsoft.VisualBasic.DateInterval)(int)dInt, dt1,dt2, 
+					lDiff = Microsoft.VisualBasic.DateAndTime.DateDiff((Microsoft.VisualBasic.DateInterval)(int)dInt, dt1,dt2, 
 							firstDay, firstWeek);
 				}
 				else
 				{
-					l = Microsoft.VisualBasic.DateAndTime.DateDiff(strInt, dt1,dt2, 
+					lDiff = Microsoft.VisualBasic.DateAndTime.DateDiff(strInt, dt1,dt2, 
 						firstDay, firstWeek);
 				}
 			}
@@ -223,8 +223,7 @@ namespace WELLATRO.Express.Pro.Functions
 
 			// The long count is narrowed outside the try. A count beyond the int range therefore
 			// makes ToInt32 throw OverflowException instead of the engine exception.
-			int i = System.Convert.ToInt32(l);
-			return (Object) i;
+			return System.Convert.ToInt32(lDiff);
 		}
 
 		/// <summary>
