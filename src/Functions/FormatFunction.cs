@@ -92,7 +92,6 @@ namespace WELLATRO.Express.Pro.Functions
 
 		public override object Evaluate(object[] Values)
 		{
-			object o = Values[0];
 			string s = "";
 
 			// With a single argument, the style remains the initial empty string.
@@ -103,8 +102,7 @@ namespace WELLATRO.Express.Pro.Functions
 
 			// Strings.Format interprets the style as Visual Basic named or user-defined format
 			// codes.
-			string str = Microsoft.VisualBasic.Strings.Format(o, s);
-			return str;
+			return Microsoft.VisualBasic.Strings.Format(Values[0], s);
 		}
 
 		public override PolynomLinear Linearize(List<PolynomLinear> aValueStack)
