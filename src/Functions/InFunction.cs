@@ -123,7 +123,7 @@ namespace WELLATRO.Express.Pro.Functions
 				// Otherwise, every argument after the first is copied into a new array to form the
 				// list.
 				arrItems = new object[Values.Length - 1];
-				Array.Copy ((Array)Values, 1, arrItems, 0, Values.Length - 1);
+				Array.Copy (Values, 1, arrItems, 0, Values.Length - 1);
 			}
 			string s = Values[0].ToString();
 
