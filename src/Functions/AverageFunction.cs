@@ -193,7 +193,7 @@ namespace WELLATRO.Express.Pro.Functions
         {
             return PolynomLinear.Divide(
                 PolynomLinear.Sum(aParams),
-                new PolynomLinear((object)aParams.Count));
+                new PolynomLinear(aParams.Count));
         }
     }
 }
