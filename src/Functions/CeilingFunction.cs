@@ -65,14 +65,11 @@ namespace WELLATRO.Express.Pro.Functions
         }
         public override object Evaluate(object[] Values)
         {
-            decimal decNumber;
             if (Values[0].GetType().Equals(typeof(decimal)))
             {
-                decNumber = Convert.ToDecimal(Values[0]);
-                return Math.Ceiling(decNumber);
+                return Math.Ceiling(Convert.ToDecimal(Values[0]));
             }
-            double dblnumber = Convert.ToDouble(Values[0]);
-            return Math.Ceiling(dblnumber);
+            return Math.Ceiling(Convert.ToDouble(Values[0]));
         }
     }
 }
