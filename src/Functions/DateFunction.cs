@@ -90,25 +90,25 @@ namespace WELLATRO.Express.Pro.Functions
 			{
 				// ToInt32 rounds to the nearest even number, so 2.5 becomes 2 and 3.5 becomes 4.
 				// No fraction reaches the constructor.
-				int i = System.Convert.ToInt32 (Values[0]);
+				int nYear = System.Convert.ToInt32 (Values[0]);
 
-				int j = System.Convert.ToInt32 (Values[1]);
+				int nMonth = System.Convert.ToInt32 (Values[1]);
 
-				int k = System.Convert.ToInt32 (Values[2]);
+				int nDay = System.Convert.ToInt32 (Values[2]);
 				// An upper bound of 2 means exactly three arguments were given, so the time
 				// defaults to midnight.
 				if (Values.GetUpperBound(0) == 2)
 				{
-					dt = new DateTime (i, j, k);
+					dt = new DateTime (nYear, nMonth, nDay);
 				}
 				else
 				{
-					int l = System.Convert.ToInt32 (Values[3]);
+					int nHour = System.Convert.ToInt32 (Values[3]);
 
-					int m = System.Convert.ToInt32 (Values[4]);
+					int nMinute = System.Convert.ToInt32 (Values[4]);
 
-					int n = System.Convert.ToInt32 (Values[5]);
-					dt = new DateTime (i, j, k, l, m, n);
+					int nSecond = System.Convert.ToInt32 (Values[5]);
+					dt = new DateTime (nYear, nMonth, nDay, nHour, nMinute, nSecond);
 				}
 			}
 			catch (System.ArgumentOutOfRangeException)
