@@ -91,13 +91,13 @@ namespace WELLATRO.Express.Pro.Functions
 
 			// A fractional count is rounded by ToInt32, so 2.5 takes two characters and 3.5 takes
 			// four.
-			int i = System.Convert.ToInt32(Values[1]);
+			int nCount = System.Convert.ToInt32(Values[1]);
 
 			try
 			{
 				// A negative count, or one longer than the string, makes Substring throw; for
 				// example, 5 on "abc" throws. No clamping or padding is done.
-				return s.Substring(0, i);
+				return s.Substring(0, nCount);
 			}
 			catch (System.ArgumentOutOfRangeException)
 			{

@@ -88,15 +88,15 @@ namespace WELLATRO.Express.Pro.Functions
 			string s = System.Convert.ToString(Values[0]);
 
 			// The start and the count are both rounded by ToInt32, so a start of 1.5 becomes 2.
-			int i1 = System.Convert.ToInt32(Values[1]);
+			int nFirst = System.Convert.ToInt32(Values[1]);
 
-			int i2 = System.Convert.ToInt32(Values[2]);
+			int nCount = System.Convert.ToInt32(Values[2]);
 
 			try
 			{
 				// For example, "abcdef" with start 2 and count 3 gives "cde". A negative value, or
 				// a start plus count past the end (such as 4 and 3 on "abcdef"), throws.
-				return s.Substring(i1, i2);
+				return s.Substring(nFirst, nCount);
 			}
 			catch (System.ArgumentOutOfRangeException)
 			{
