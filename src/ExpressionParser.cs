@@ -346,8 +346,7 @@ namespace WELLATRO.Express.Pro
                 NextToken();
                 ExpressionTree oIndex = ReadLevel(new ItemStack());
                 Expect(']', nOpen);
-                if (oIndex.ReturnType != null && !TypeConverter.CanConvert(oIndex.ReturnType, typeof(double))
-                    && !TypeConverter.CanConvert(oIndex.ReturnType, typeof(decimal)))
+                if (oIndex.ReturnType != null && !TypeConverter.IsNumeric(oIndex.ReturnType))
                     throw new ParserException("Invalid index type", oIndex.Position);
                 aChildren = new ExpressionTree[] { oIndex };
             }

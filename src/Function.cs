@@ -61,7 +61,7 @@ namespace WELLATRO.Express.Pro {
 		/// Accepts any type that widens to double or decimal.
 		/// </summary>
 		protected virtual bool InputTypeSupported (Type Type, int Index) {
-			return TypeConverter.CanConvert (Type, typeof (double)) || TypeConverter.CanConvert (Type, typeof (decimal));
+			return TypeConverter.IsNumeric (Type);
 		}
 
 		/// <summary>

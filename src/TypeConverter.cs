@@ -83,5 +83,13 @@ namespace WELLATRO.Express.Pro {
 			return false;
 		}
 
+		/// <summary>
+		/// True for a type that widens to double or decimal: the numeric operand of arithmetic,
+		/// of == and of a function's default argument check.
+		/// </summary>
+		internal static bool IsNumeric (System.Type SourceType) {
+			return CanConvert (SourceType, typeof (double)) || CanConvert (SourceType, typeof (decimal));
+		}
+
 	}
 }

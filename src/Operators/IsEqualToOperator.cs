@@ -39,7 +39,7 @@ namespace WELLATRO.Express.Pro.Operators {
 
 			InvalidArgument = -1;
 
-			if ((IsNumeric (Types[0]) && IsNumeric (Types[1])) || Types[0].Equals (Types[1]))
+			if ((TypeConverter.IsNumeric (Types[0]) && TypeConverter.IsNumeric (Types[1])) || Types[0].Equals (Types[1]))
 				return true;
 
 			InvalidArgument = 1;
@@ -49,19 +49,13 @@ namespace WELLATRO.Express.Pro.Operators {
 
 		internal override object Evaluate (object[] Values) {
 
-			if (IsNumeric (Values[0].GetType ()) && IsNumeric (Values[1].GetType ())) {
+			if (TypeConverter.IsNumeric (Values[0].GetType ()) && TypeConverter.IsNumeric (Values[1].GetType ())) {
 				if (PlusOperator.IsDecimal (Values))
 					return System.Convert.ToDecimal (Values[0]) == System.Convert.ToDecimal (Values[1]);
 				return System.Convert.ToDouble (Values[0]) == System.Convert.ToDouble (Values[1]);
 			}
 
 			return Values[0].Equals (Values[1]);
-
-		}
-
-		private static bool IsNumeric (Type Type) {
-
-			return TypeConverter.CanConvert (Type, typeof (double)) || TypeConverter.CanConvert (Type, typeof (decimal));
 
 		}
 

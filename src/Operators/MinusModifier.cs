@@ -44,10 +44,9 @@ namespace WELLATRO.Express.Pro.Operators {
 			InvalidArgument = -1;
 			bool Return = true;
 
-			if (!TypeConverter.CanConvert(Types[0], typeof(double))
-				&& !TypeConverter.CanConvert(Types[0], typeof(decimal))) {
-					Return = false;
-					InvalidArgument = 0;
+			if (!TypeConverter.IsNumeric (Types[0])) {
+				Return = false;
+				InvalidArgument = 0;
 			}
 
 			return Return;

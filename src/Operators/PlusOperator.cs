@@ -39,16 +39,12 @@ namespace WELLATRO.Express.Pro.Operators {
 			InvalidArgument = -1;
 			bool Return = true;
 
-			if (TypeConverter.CanConvert(Types[0], typeof(double)) 
-				|| TypeConverter.CanConvert(Types[0], typeof(decimal))){
-				if (!TypeConverter.CanConvert(Types[1], typeof(double))
-					&& !TypeConverter.CanConvert(Types[1], typeof(decimal))) {
-					Return = false;
-					InvalidArgument = 1;
-				}
-			} else {
+			if (!TypeConverter.IsNumeric (Types[0])) {
 				Return = false;
 				InvalidArgument = 0;
+			} else if (!TypeConverter.IsNumeric (Types[1])) {
+				Return = false;
+				InvalidArgument = 1;
 			}
 
 			return Return;
